@@ -31,7 +31,7 @@ public class RecControl : MonoBehaviour
 	{
 		if(mIsColDes)
 		{
-			if(GameManager.Instance.gameState != GameManager.GameState.FINISH)
+			if(GameManager.Instance.gameState != GameState.Win)
 			{
 			mTimeCount += Time.deltaTime;
 				if(mTimeCount >= 1f)
@@ -44,7 +44,7 @@ public class RecControl : MonoBehaviour
 				}
 					if(mTime >= 4)
 					{
-					if(GameManager.Instance.gameState != GameManager.GameState.FINISH)
+					if(GameManager.Instance.gameState != GameState.Win)
 					{
 						GameManager.Instance.Win();
 					}

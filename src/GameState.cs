@@ -1,0 +1,6 @@
+public enum GameState {
+    Pause,
+    Playing,
+    Win,
+    GameOver
+}
