@@ -45,6 +45,7 @@ public class CoinControl : MonoBehaviour
 				gameObject.SetActive(false);
 				GameManager.Instance.effectCollectCoin.SetActive(true);
 				GameManager.Instance.AddCoin(10, true);
+				GameManager.Instance.coinCollect += 10;
 			}
 		}
 	}

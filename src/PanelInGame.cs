@@ -11,10 +11,12 @@ public class PanelInGame : MonoBehaviour
 
 	public void BtnTurnRight()
 	{
+		GameManager.Instance.car.TurnRight ();
 	}
 
 	public void BtnTurnLeft()
 	{
+		GameManager.Instance.car.TurnLeft ();
 	}
 	
 	public void Reset()

@@ -26,13 +26,13 @@ public class PanelResult : MonoBehaviour
 		}
 
 		mIsShowStar = false;
-		// Stars are stored as mNumberStar + 1: ≤2 lines gives 3, 3–5 gives 2, 8+ gives 1, and 6–7
+		// Stars are stored as mNumberStar + 1: ≤2 lines gives 3, 3–5 gives 2, 6–7 gives 1, and 8+
 		// gives 0.
 		if (numberLine <= 2) {
 			mNumberStar = 2;
 		} else if (numberLine <= 5) {
 			mNumberStar = 1;
-		} else if (numberLine > 7) {
+		} else if (numberLine <= 7) {
 			mNumberStar = 0;
 		} else {
 			mNumberStar = -1;
