@@ -9,8 +9,8 @@ using UnityEngine.UI.Extensions;
 
 /// <summary>
 /// The engine's part of a run: builds the scene, runs frames of 1/60 s and turns typed commands
-/// into button clicks, the finger and physics contacts. Saved progress lives in prefs.txt, or in the
-/// file named by the first argument.
+/// into button clicks, the finger, swipes of the level map and physics contacts. Saved progress
+/// lives in prefs.txt, or in the file named by the first argument.
 /// </summary>
 public static class Program {
     const float FrameTime = 1 / 60f;
@@ -56,6 +56,9 @@ public static class Program {
             case "link":
                 Scene.Find(word[1], true).GetComponent<TextPic>().onHrefClick.Invoke(word[2]);
                 break;
+            case "scroll":
+                Scene.Find("Map").transform.localPosition = new Vector3(float.Parse(word[1]), 0, 0);
+                break;
             case "video":
                 Advertisement.nextResult = Enum.Parse<ShowResult>(word[1], true);
                 break;
@@ -99,7 +102,7 @@ public static class Program {
         switch (part) {
             case Transform when t.localScale != Vector3.one: return " scale " + t.localScale.x.ToString("F2");
             case Text text: return " \"" + text.text + "\"" + (text.color.a < 1 ? " alpha " + text.color.a.ToString("F2") : "");
-            case Image image: return " " + image.color;
+            case Image image: return " " + image.color + (image.sprite != null ? " " + image.sprite.name : "");
             case UIObjectMove: return " at " + t.position;
             case SpriteRenderer sprite: return " at " + t.position + " " + sprite.color;
             case LineRenderer line: return " points" + string.Concat(Enumerable.Range(0, line.numPositions).Select(i => " " + (Vector2)line.GetPosition(i)));

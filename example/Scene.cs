@@ -87,7 +87,8 @@ public static class Scene {
 
         ui.panelSelectMap = Make("PanelSelectMap", ui.transform).AddComponent<PanelSelectMap>();
         ui.panelSelectMap.txtCoinValue = Label("Coins", ui.panelSelectMap.transform);
-        ui.panelSelectMap.arrPanelContain = Enumerable.Range(0, Levels / 9).Select(p => Page(p, ui.panelSelectMap.transform)).ToArray();
+        var map = Make("Map", ui.panelSelectMap.transform);
+        ui.panelSelectMap.arrPanelContain = Enumerable.Range(0, Levels / 9).Select(p => Page(p, map.transform)).ToArray();
 
         ui.panelInGame = Make("PanelInGame", ui.transform).AddComponent<PanelInGame>();
         ui.panelInGame.txtCoinValue = Label("Coins", ui.panelInGame.transform, "0");
@@ -169,7 +170,8 @@ public static class Scene {
     }
 
     /// <summary>
-    /// A page of nine level cells under its own holder, one screen width from the last.
+    /// A page of nine level cells under its own holder in the scroll view's content, one screen
+    /// width from the last.
     /// </summary>
     static PanelContain Page(int page, Transform map) {
         var holder = Make("Page" + (page + 1), map, page * 1920, 0);

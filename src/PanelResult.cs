@@ -131,6 +131,8 @@ public class PanelResult : MonoBehaviour
 
 	public void MainMenu()
 	{
+		FadeOut ();
+
 		UIManager.Instance.SetActiveSelectMap ();
 	}
 }

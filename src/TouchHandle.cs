@@ -295,10 +295,12 @@ public class TouchHandle : MonoBehaviour {
             mIsTouchDown = false;
             magnif.Stop();
             mRig.bodyType = RigidbodyType2D.Dynamic;
-            // From level 81 on, released lines fall upward. This matches the water effect
-            // InitLevel enables from the same level.
+            // From level 81 on, released lines fall upward, below it downward. This matches the
+            // water effect InitLevel enables from the same level.
             if(GameManager.Instance.level >= 81) {
                 mRig.gravityScale = -1;
+            } else {
+                mRig.gravityScale = 1;
             }
             // Only strokes with at least three rendered points count toward the line total shown
             // on the result panel.

@@ -47,6 +47,8 @@ public class JobTests : GameTest {
         Assert.False(locked.txtText.gameObject.activeSelf);
         Assert.Equal(1, pages[0].transform.localScale.x, 2);
         Assert.Equal(0, pages[1].transform.localScale.x, 2);
+        Run("scroll -960", "wait 0.2");
+        Assert.Equal((0.5f, 0.5f), (pages[0].transform.localScale.x, pages[1].transform.localScale.x));
 
         Run("click PanelSelectMap BtnBack", "wait 1");
         Assert.True(Shown("PanelMainMenu"));
@@ -192,8 +194,9 @@ public class JobTests : GameTest {
         Assert.Equal((1, GameState.Playing), (GameManager.Instance.level, GameManager.Instance.gameState));
         Run("enter Block Des", "wait 4.1", "click PanelResult NextLevel");
         Assert.Equal(2, GameManager.Instance.levelCurrent.level);
-        Run("enter Block Des", "wait 4.1", "click PanelResult MainMenu");
+        Run("enter Block Des", "wait 4.1", "click PanelResult MainMenu", "wait 1");
         Assert.True(Shown("PanelSelectMap"));
+        Assert.False(Shown("PanelResult"));
     }
 
     [Fact]

@@ -35,6 +35,16 @@ public class RuleTests : GameTest {
     }
 
     [Fact]
+    public void ALineFallsUpFromLevelEightyOneAndDownWhenReusedBelowIt() {
+        PlayLevel(81);
+        Stroke((660, 300), (800, 320));
+        Assert.Equal(-1, Find("Line(Clone)").GetComponent<Rigidbody2D>().gravityScale);
+        Run("click PanelInGame BackMainMenu", "click BtnLevel1 BtnLevelClick");
+        Stroke((660, 300), (800, 320));
+        Assert.Equal(1, Find("Line(Clone)").GetComponent<Rigidbody2D>().gravityScale);
+    }
+
+    [Fact]
     public void ACoinIsSavedByLevelAndIndex() {
         PlayLevel(3);
         Run("enter Coin2 Car", "click PanelInGame BackMainMenu", "click BtnLevel3 BtnLevelClick");
