@@ -10,9 +10,10 @@ public class CoinControl : MonoBehaviour
 
 	public void Init(int index,int level)
 	{
-		// The key is TextLevel followed by the level and index, e.g. level 3 coin 2 gives
-		// "Level32". A nonzero value means the coin was already taken, so it stays hidden.
-		if(PlayerPrefs.GetInt(GameConfig.TextLevel + level+index) == 0 )
+		// The key is TextLevel followed by the level, "_" and the index, e.g. level 3 coin 2 gives
+		// "Level3_2", apart from the star key "Level<n>". A nonzero value means the coin was
+		// already taken, so it stays hidden.
+		if(PlayerPrefs.GetInt(GameConfig.TextLevel + level+"_"+index) == 0 )
 		{
 			gameObject.SetActive(true);
 		}else
@@ -59,7 +60,7 @@ public class CoinControl : MonoBehaviour
 		if(other.tag.Equals(GameConfig.TagCar)||other.tag.Equals(GameConfig.TagRectangle))
 		{
 			Move();
-			PlayerPrefs.SetInt(GameConfig.TextLevel + GameManager.Instance.level+index, 1);
+			PlayerPrefs.SetInt(GameConfig.TextLevel + GameManager.Instance.level+"_"+index, 1);
 			mSpeed = 3f;
 			SoundManager.Instance.PlaySfx(SoundType.GetCoin);
 		}

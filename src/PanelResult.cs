@@ -73,8 +73,9 @@ public class PanelResult : MonoBehaviour
 		mIndexStar = 0;
 
 		mIsShowStar = true;
-		// The first star shows at once, including when mNumberStar is -1.
-		arrStar [mIndexStar].SetActive (true);
+		// The first star shows at once, unless mNumberStar is -1 (no star saved).
+		if (mNumberStar >= 0)
+			arrStar [mIndexStar].SetActive (true);
 	}
 
 	void Update()

@@ -9,8 +9,7 @@ public class SingletonTemplate<T> : MonoBehaviour where T : Object {
         get {
             if (m_Instance == null) {
                 m_Instance = FindObjectOfType<T>();
-                // m_Instance is a component, so the cast to GameObject yields null.
-                DontDestroyOnLoad(m_Instance as GameObject);
+                DontDestroyOnLoad(m_Instance);
             }
 
             return m_Instance;

@@ -91,9 +91,9 @@ public class TouchHandle : MonoBehaviour {
             TouchUp();
         }
         if (mIsTouchDown) {
-            // Time.timeScale is 0 while drawing, so Time.deltaTime would be zero. The fixed step
-            // is added instead so the 0.08 s sampling interval still advances.
-            mTimeTouch += Time.fixedDeltaTime;
+            // Time.timeScale is 0 while drawing, so Time.deltaTime would be zero. The unscaled
+            // frame time is added instead so the 0.08 s sampling interval still advances.
+            mTimeTouch += Time.unscaledDeltaTime;
             mPositionTouch = Camera.main.ScreenToWorldPoint(Input.touches[0].position);
             mPositionTouch = this.transform.InverseTransformPoint(mPositionTouch);
             mPositionTouch.z = 0;
@@ -287,7 +287,7 @@ public class TouchHandle : MonoBehaviour {
         if (!mIsTouchDown) {
             return;
         }
-        if (Input.touches[0].phase == TouchPhase.Ended) {
+        if (Input.touches[0].phase == TouchPhase.Ended || Input.touches[0].phase == TouchPhase.Canceled) {
             // The line joins layer 8 before its colliders are built, so later strokes treat it as
             // an obstacle.
             mLine.layer = 8;

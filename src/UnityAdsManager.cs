@@ -62,7 +62,7 @@ public class UnityAdsManager : MonoBehaviour {
         options.resultCallback = ShowRewardVideoCallback;
 
         // If no ad is ready nothing is shown and no callback runs, so no reward is given.
-        if (Advertisement.IsReady()) {
+        if (Advertisement.IsReady(rewardedVideo)) {
             Advertisement.Show(rewardedVideo, options);
         }
     }

@@ -16,6 +16,7 @@ namespace UnityEngine.Advertisements {
         public static ShowResult nextResult = ShowResult.Finished;
 
         public static bool IsReady() { return true; }
+        public static bool IsReady(string placementId) { return true; }
         public static void Show() { Console.WriteLine("[ads] video shown"); }
         public static void Show(string placementId, ShowOptions options) {
             ShowResult result = nextResult;

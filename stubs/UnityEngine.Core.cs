@@ -251,6 +251,7 @@ namespace UnityEngine {
             behaviours.Clear();
             Time.timeScale = 1;
             Time.deltaTime = 0;
+            Time.unscaledDeltaTime = 0;
             Input.touches = new Touch[0];
             Input.mousePosition = Vector3.zero;
             PlayerPrefs.Load();
@@ -263,6 +264,7 @@ namespace UnityEngine {
         /// </summary>
         public static void Frame(float seconds) {
             loading = false;
+            Time.unscaledDeltaTime = seconds;
             Time.deltaTime = seconds * Time.timeScale;
             foreach (var m in behaviours.ToArray()) {
                 if (!m.destroyed && m.gameObject.activeInHierarchy) Wake(m);

@@ -11,6 +11,7 @@ using System.Net;
 namespace UnityEngine {
     public static class Time {
         public static float deltaTime { get; internal set; }
+        public static float unscaledDeltaTime { get; internal set; }
         public static float timeScale = 1;
         public static float fixedDeltaTime { get { return 0.02f; } }
     }

@@ -39,8 +39,8 @@ public abstract class GameTest {
     /// A stroke through the given screen points, each held long enough to be sampled.
     /// </summary>
     protected static void Stroke(params (int x, int y)[] points) {
-        Run($"touch began {points[0].x} {points[0].y}", "wait 0.1");
-        foreach (var (x, y) in points.Skip(1)) Run($"touch moved {x} {y}", "wait 0.1");
+        Run($"touch began {points[0].x} {points[0].y}", "wait 0.15");
+        foreach (var (x, y) in points.Skip(1)) Run($"touch moved {x} {y}", "wait 0.15");
         Run($"touch ended {points[^1].x} {points[^1].y}");
     }
 

@@ -102,7 +102,7 @@ public class JobTests : GameTest {
         PlayLevel(2);
         Run("touch began 660 300");
         Assert.Equal(0, Time.timeScale);
-        Run("wait 0.1", "touch moved 800 320", "wait 0.1", "touch ended 860 320");
+        Run("wait 0.15", "touch moved 800 320", "wait 0.15", "touch ended 860 320");
         var line = Find("Line(Clone)");
         Assert.Equal(new Vector3(-3, -2.4f, 0), line.GetComponent<LineRenderer>().GetPosition(0));
         Assert.Equal(RigidbodyType2D.Dynamic, line.GetComponent<Rigidbody2D>().bodyType);
@@ -110,6 +110,9 @@ public class JobTests : GameTest {
         Assert.Equal(1, GameManager.Instance.totalLine);
         Assert.Equal(1, Time.timeScale);
         Assert.False(Shown("Tutorial"));
+
+        Run("touch began 660 500", "wait 0.15", "touch moved 800 520", "wait 0.15", "touch canceled 860 520", "wait 0.1");
+        Assert.Equal((2, 1f), (GameManager.Instance.totalLine, Time.timeScale));
     }
 
     [Fact]
@@ -143,7 +146,7 @@ public class JobTests : GameTest {
     public void ACoinTouchedFliesAwayAndPaysTen() {
         PlayLevel(1);
         Run("enter Coin1 Car");
-        Assert.Equal(1, PlayerPrefs.GetInt("Level11"));
+        Assert.Equal(1, PlayerPrefs.GetInt("Level1_1"));
         while (Shown("Coin1")) Run("wait 0.1");
         Assert.True(Shown("CoinEffect"));
         Assert.Equal(10, PlayerPrefs.GetInt("Coin"));
@@ -152,7 +155,7 @@ public class JobTests : GameTest {
         Assert.False(Shown("CoinEffect"));
 
         Run("enter Coin2 Block");
-        Assert.Equal(1, PlayerPrefs.GetInt("Level12"));
+        Assert.Equal(1, PlayerPrefs.GetInt("Level1_2"));
     }
 
     [Fact]

@@ -18,6 +18,8 @@ public class RuleTests : GameTest {
         GameManager.Instance.totalLine = lines;
         GameManager.Instance.Win();
         Assert.Equal(stars, PlayerPrefs.GetInt("Level1"));
+        Run("wait 2");
+        Assert.Equal(stars, UIManager.Instance.panelResult.arrStar.Count(s => s.activeSelf));
     }
 
     [Fact]
@@ -48,8 +50,10 @@ public class RuleTests : GameTest {
     public void ACoinIsSavedByLevelAndIndex() {
         PlayLevel(3);
         Run("enter Coin2 Car", "click PanelInGame BackMainMenu", "click BtnLevel3 BtnLevelClick");
-        Assert.Equal((0, 1), (PlayerPrefs.GetInt("Level31"), PlayerPrefs.GetInt("Level32")));
+        Assert.Equal((0, 1), (PlayerPrefs.GetInt("Level3_1"), PlayerPrefs.GetInt("Level3_2")));
         Assert.False(Shown("Coin2"));
+        // Three stars on level 12 leave level 1's coin 2 in place.
+        PlayerPrefs.SetInt("Level12", 3);
         Run("click PanelInGame BackMainMenu", "click BtnLevel1 BtnLevelClick");
         Assert.True(Shown("Coin2"));
     }
