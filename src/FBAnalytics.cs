@@ -59,7 +59,7 @@ public class FBAnalytics : SingletonTemplate<FBAnalytics>
 	{
 		// Reads GameManager.Instance.totalLine, so a GameManager instance must exist before this
 		// is called.
-		FirebaseAnalytics.LogEvent("LevelCompleted",new Parameter("Level ", level.ToString()),new Parameter("num_line", (long)GameManager.Instance.totalLine));
+		FirebaseAnalytics.LogEvent("LevelCompleted",new Parameter("Level ", level.ToString()),new Parameter("num_line", GameManager.Instance.totalLine));
 	}
 	public void OnClickButton(string btnName)
 	{

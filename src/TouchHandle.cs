@@ -67,7 +67,7 @@ public class TouchHandle : MonoBehaviour {
     /// it. The body stays static until the touch ends.
     /// </summary>
     public void InitLine() {
-        mLine = ((Transform)PoolManager.Pools["Pool"].Spawn("Line")).gameObject;
+        mLine = PoolManager.Pools["Pool"].Spawn("Line").gameObject;
         lstLine.Add(mLine);
         mLine.layer = 9;
         line = mLine.GetComponent<LineRenderer>();
@@ -264,7 +264,7 @@ public class TouchHandle : MonoBehaviour {
         // same as the rendered line width. Each box sits at the midpoint and is parented to the
         // line so it moves with the body.
         for (int i = 0; i < lstPositionCollider.Count - 1; i++) {
-            BoxCollider2D bc = ((Transform)PoolManager.Pools["Pool"].Spawn("Collider")).GetComponent<BoxCollider2D>();
+            BoxCollider2D bc = PoolManager.Pools["Pool"].Spawn("Collider").GetComponent<BoxCollider2D>();
             bc.transform.SetParent(mLine.transform);
             bc.size = new Vector2(Vector2.Distance(lstPositionCollider[i], lstPositionCollider[i + 1]), 0.1f);                               // Scale
             bc.transform.localPosition = (lstPositionCollider[i + 1] + lstPositionCollider[i] ) / 2;                                                                    // Position
