@@ -74,12 +74,11 @@ public class BtnLevel : MonoBehaviour
 	/// </summary>
 	public void UnLockLevel()
 	{
-		if (GameManager.Instance.totalCoin >= 500) {
+		if (GameManager.Instance.totalCoin >= GameConfig.CoinUnLock) {
 			PlayerPrefs.SetInt ("LevelLock" + level.ToString (), 1);
 			Init (level);
 			UIManager.Instance.panelQuest.FadeOut ();
-			// The coin check and the subtraction both use 500; change them together.
-			GameManager.Instance.AddCoin (-500, true);
+			GameManager.Instance.AddCoin (-GameConfig.CoinUnLock, true);
 		} else {
 			UIManager.Instance.panelQuest.InitConfirmOk ("Don't have enough coin");
 		}

@@ -23,14 +23,14 @@ public class PanelContain : MonoBehaviour
 
 	private void UpdateScale()
 	{
-		if(transform.parent.position.x >= 1920 || transform.parent.position.x <= -1920)
+		if(transform.parent.position.x >= GameConfig.sizeContainPanel || transform.parent.position.x <= -GameConfig.sizeContainPanel)
 		{
 			mPercent = 0;
 		}
 		else
 		{
 			// Scale falls from 1 at parent x = 0 to 0 at ±1920; x = 960 gives 0.5.
-			mPercent = Mathf.Abs((Mathf.Abs(transform.parent.position.x)-1920)/1920);
+			mPercent = Mathf.Abs((Mathf.Abs(transform.parent.position.x)-GameConfig.sizeContainPanel)/GameConfig.sizeContainPanel);
 		}
 
 		mScale = Vector3.one * mPercent;

@@ -36,7 +36,7 @@ public class TouchHandle : MonoBehaviour {
     /// Layers 8 and 0: drawn points may not enter finished lines (layer 8) or default-layer
     /// geometry. The line being drawn sits on layer 9, so it never blocks itself.
     /// </summary>
-    private int mLayerMaskTotal = 1 << 8 | 1 << 0;
+    private int mLayerMaskTotal = 1 << GameConfig.LayerLine | 1 << 0;
     private GameObject mLine;
     private LevelControl mLevel;
 
@@ -69,7 +69,7 @@ public class TouchHandle : MonoBehaviour {
     public void InitLine() {
         mLine = PoolManager.Pools["Pool"].Spawn("Line").gameObject;
         lstLine.Add(mLine);
-        mLine.layer = 9;
+        mLine.layer = GameConfig.LayerLineCurrent;
         line = mLine.GetComponent<LineRenderer>();
         line.sortingOrder = 5;
         line.endWidth = line.startWidth = 0.1f;
@@ -269,7 +269,7 @@ public class TouchHandle : MonoBehaviour {
             bc.size = new Vector2(Vector2.Distance(lstPositionCollider[i], lstPositionCollider[i + 1]), 0.1f);                               // Scale
             bc.transform.localPosition = (lstPositionCollider[i + 1] + lstPositionCollider[i] ) / 2;                                                                    // Position
             bc.sharedMaterial = material;
-            bc.gameObject.layer = 8;
+            bc.gameObject.layer = GameConfig.LayerLine;
             // Rotation comes from atan(|dy|/|dx|), with the sign flipped when the segment slopes
             // downward left to right. Example: (0,0)→(1,1) gives 45°, (0,1)→(1,0) gives −45°. A
             // vertical pair gives dy/0 = infinity, so atan yields 90°.
@@ -290,7 +290,7 @@ public class TouchHandle : MonoBehaviour {
         if (Input.touches[0].phase == TouchPhase.Ended || Input.touches[0].phase == TouchPhase.Canceled) {
             // The line joins layer 8 before its colliders are built, so later strokes treat it as
             // an obstacle.
-            mLine.layer = 8;
+            mLine.layer = GameConfig.LayerLine;
             AddBoxCollder();
             mIsTouchDown = false;
             magnif.Stop();
