@@ -31,7 +31,7 @@ public class CoinControl : MonoBehaviour
 		mDesPos = Camera.main.ScreenToWorldPoint(new Vector3(Screen.width,Screen.height,0));
 		mDesPos.x -= 3.0f;
 		// Unscaled time keeps the coin animating when the time scale is zero.
-		gameObject.GetComponent<Animator> ().updateMode = AnimatorUpdateMode.UnscaledTime;;
+		gameObject.GetComponent<Animator> ().updateMode = AnimatorUpdateMode.UnscaledTime;
 	}
 
 	void Update()

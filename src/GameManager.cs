@@ -63,13 +63,13 @@ public class GameManager : MonoBehaviour {
     }
     void Update() {
         switch (gameState) {
-            case (GameState.Pause):
+            case GameState.Pause:
                 break;
-            case (GameState.Win):
+            case GameState.Win:
                 break;
-            case (GameState.GameOver):
+            case GameState.GameOver:
                 break;
-            case (GameState.Playing):
+            case GameState.Playing:
                 if (mIsShowAnimHint) {
                     return;
                 }

@@ -82,9 +82,7 @@ public class PanelMainMenu : MonoBehaviour
 	{
 		SoundManager.Instance.PlaySfx (SoundType.Click);
 
-		string url = string.Empty;
-
-		url = "market://details?id=com.example.brainphysics";
+		string url = "market://details?id=com.example.brainphysics";
 
 		Application.OpenURL (url);
 

@@ -69,7 +69,6 @@ public class UnityAdsManager : MonoBehaviour {
 
     // Unity Ads
     private void ShowRewardVideoCallback(ShowResult results) {
-        var message = string.Empty;
         switch (results) {
             case ShowResult.Finished:
                 Debug.Log("Ad Finished. Rewarding player...");
@@ -81,7 +80,6 @@ public class UnityAdsManager : MonoBehaviour {
             case ShowResult.Skipped:
             case ShowResult.Failed:
                 Debug.Log("Ad failed");
-                message = "Watching video is not complete!";
                 UIManager.Instance.panelQuest.InitConfirmOk("Watching video is not complete");
                 break;
         }
