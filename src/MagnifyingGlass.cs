@@ -9,7 +9,7 @@ public class MagnifyingGlass : MonoBehaviour
     public bool isUseMagnif;
 
     private Vector3 pos;
-    private bool mIsStarMove;
+    private bool mIsMoving;
 
     void Start()
     {
@@ -18,7 +18,7 @@ public class MagnifyingGlass : MonoBehaviour
 
     void Update()
     {
-        if (mIsStarMove) {
+        if (mIsMoving) {
             pos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
             // The z of −1 keeps it in front of the level.
             pos.z = -1f;
@@ -27,13 +27,13 @@ public class MagnifyingGlass : MonoBehaviour
     }
     public void Move() {
         if (isUseMagnif) {
-            mIsStarMove = true;
+            mIsMoving = true;
             gameObject.SetActive(true);
         }
     }
     public void Stop() {
         if (isUseMagnif) {
-            mIsStarMove = false;
+            mIsMoving = false;
             gameObject.SetActive(false);
         }
     }
