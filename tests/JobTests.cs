@@ -7,7 +7,7 @@ using UnityEngine.UI.Extensions;
 using Xunit;
 
 /// <summary>
-/// One test for each job of JOBS.md, driven through the example's commands.
+/// One test for each thing the game does, driven through the example's commands.
 /// </summary>
 public class JobTests : GameTest {
     [Fact]
